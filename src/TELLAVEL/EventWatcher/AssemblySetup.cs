@@ -6,16 +6,9 @@ using Microsoft.Win32;
 using TELLAVEL;
 using TELLAVEL.EventWatcher;
 
-using TELLAVEL.Attributes;
-using TELLAVEL.Diagnostics;
-using TELLAVEL.DataProtection;
-using TELLAVEL.Mail;
 using TELLAVEL.EventWatcher.Triggers;
 using TELLAVEL.EventWatcher.Schedules;
 
-using TELLAVEL.Scheduling.Tasks;
-using TELLAVEL.Scheduling;
-using TELLAVEL.WMI;
 
 namespace TELLAVEL.EventWatcher
 {

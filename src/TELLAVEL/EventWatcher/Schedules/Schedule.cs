@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using TA.Common;
 using System.Collections.Generic;
+using SwitchOptions = TELLAVEL.EventWatcher.Schedules.Schedule;
 #endregion
 
 namespace TELLAVEL.EventWatcher.Schedules

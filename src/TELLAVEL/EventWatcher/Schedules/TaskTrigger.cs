@@ -3,6 +3,88 @@ using System.Runtime.InteropServices;
 
 namespace TELLAVEL.EventWatcher.Schedules
 {
+	/// <summary>
+	/// The native trigger structure. The field order and widths follow the native layout, because
+	/// ITaskTrigger passes it by reference; do not reorder or widen the fields.
+	/// </summary>
+	[StructLayout(LayoutKind.Sequential)]
+	public struct TaskTrigger
+	{
+		public ushort TriggerSize;
+		public ushort Reserved1;
+		public ushort BeginYear;
+		public ushort BeginMonth;
+		public ushort BeginDay;
+		public ushort EndYear;
+		public ushort EndMonth;
+		public ushort EndDay;
+		public ushort StartHour;
+		public ushort StartMinute;
+		public uint MinutesDuration;
+		public uint MinutesInterval;
+		/// <summary>
+		/// Bit 1 (HasEndDate) makes the end date count.
+		/// </summary>
+		public uint Flags;
+		public TaskTriggerType Type;
+		public TriggerTypeData Data;
+		public ushort Reserved2;
+		public ushort RandomMinutesInterval;
+	}
+
+	/// <summary>
+	/// The native trigger types, which also tell which member of TriggerTypeData is used.
+	/// </summary>
+	public enum TaskTriggerType
+	{
+		Once=0,
+		Daily=1,
+		Weekly=2,
+		MonthlyDate=3,
+		MonthlyDOW=4,
+		OnIdle=5,
+		AtSystemStart=6,
+		AtLogon=7
+	}
+
+	[Flags]
+	public enum DaysOfTheWeek : ushort
+	{
+		Sunday=0x1,
+		Monday=0x2,
+		Tuesday=0x4,
+		Wednesday=0x8,
+		Thursday=0x10,
+		Friday=0x20,
+		Saturday=0x40
+	}
+
+	[Flags]
+	public enum MonthsOfTheYear : ushort
+	{
+		January=0x1,
+		February=0x2,
+		March=0x4,
+		April=0x8,
+		May=0x10,
+		June=0x20,
+		July=0x40,
+		August=0x80,
+		September=0x100,
+		October=0x200,
+		November=0x400,
+		December=0x800
+	}
+
+	/// <summary>
+	/// Task flags as the native task stores them.
+	/// </summary>
+	[Flags]
+	public enum TaskFlags : uint
+	{
+		SystemRequired=0x1000
+	}
+
 	public struct Daily
 	{
 		public ushort DaysInterval;
