@@ -11,10 +11,7 @@ namespace TA.Common
 		public enum Modules { Schedule }
 		public enum LogTypes { Error }
 
-		/// <summary>
-		/// The file the entries are appended to.
-		/// </summary>
-		public static readonly string FilePath = Path.Combine(Path.GetTempPath(), "EventWatcher.log");
+		private static readonly string filePath = Path.Combine(Path.GetTempPath(), "EventWatcher.log");
 
 		private static readonly object fileLock = new object();
 
@@ -24,10 +21,10 @@ namespace TA.Common
 		/// </summary>
 		public static void Write(Modules module, LogTypes logType, string message, string details, Exception ex)
 		{
-			string line = string.Join("\t", DateTime.Now.ToString("s"), module, logType, message, details, ex == null ? string.Empty : ex.GetType().FullName + ": " + ex.Message);
+			string line = string.Join("\t", DateTime.Now.ToString("s"), module, logType, message, details, ex.GetType().FullName + ": " + ex.Message);
 			lock (fileLock)
 			{
-				File.AppendAllText(FilePath, line.Replace(Environment.NewLine, " ") + Environment.NewLine);
+				File.AppendAllText(filePath, line.Replace(Environment.NewLine, " ") + Environment.NewLine);
 			}
 		}
 	}

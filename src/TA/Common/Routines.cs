@@ -12,8 +12,7 @@ namespace TA.Common
 		/// </summary>
 		public static string GetProductTitle()
 		{
-			AssemblyTitleAttribute title = (AssemblyTitleAttribute)typeof(Routines).Assembly.GetCustomAttribute(typeof(AssemblyTitleAttribute));
-			return title == null ? string.Empty : title.Title;
+			return ((AssemblyTitleAttribute)typeof(Routines).Assembly.GetCustomAttribute(typeof(AssemblyTitleAttribute))).Title;
 		}
 	}
 }
