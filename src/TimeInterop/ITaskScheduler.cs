@@ -71,7 +71,7 @@ namespace TaskTriggerCollectionsExtended
 		void GetComment(ref IntPtr ppwszComment);
 		void SetCreator(string pwszCreator);
 		void GetCreator(ref IntPtr ppwszCreator);
-		void SetTriggerData(ushort cData, byte[] rgData);
+		void SetTriggerData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
 		void GetTriggerData(ref ushort pcData, ref IntPtr prgData);
 		void SetMaxRuns(ushort wRetryCount);
 		void GetMaxRuns(ref ushort pwRetryCount);

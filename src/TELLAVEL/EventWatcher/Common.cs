@@ -80,7 +80,7 @@ namespace TaskTriggerCollections
 		/// <summary>
 		/// cData gives the length of rgData and has to agree with the array actually passed.
 		/// </summary>
-		void SetTriggerData(ushort cData, byte[] rgData);
+		void SetTriggerData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
 		void GetTriggerData(ref ushort pcData, ref IntPtr prgData);
 		void SetMaxRuns(ushort wRetryCount);
 		void GetMaxRuns(ref ushort pwRetryCount);
