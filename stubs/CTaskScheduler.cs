@@ -13,7 +13,7 @@ namespace TaskSchedulerInterop
 {
 	/// <summary>
 	/// Stand-in for the scheduler class. Each slot does what the service's slot in that position
-	/// does, whatever its name says.
+	/// does.
 	/// </summary>
 	internal class CTaskScheduler : ITaskScheduler
 	{
@@ -24,14 +24,14 @@ namespace TaskSchedulerInterop
 		/// </summary>
 		private static readonly Dictionary<string, StandInTask> store = new Dictionary<string, StandInTask>(StringComparer.OrdinalIgnoreCase);
 
-		public void SetApplicationName(string pwszComputer) { throw new NotSupportedException(); }
+		public void SetTargetComputer(string pwszComputer) { throw new NotSupportedException(); }
 
-		public void GetTaskHandle(ref IntPtr ppwszComputer) { throw new NotSupportedException(); }
+		public void GetTargetComputer(ref IntPtr ppwszComputer) { throw new NotSupportedException(); }
 
 		/// <summary>
 		/// Enumerates the saved tasks' names, each ending in ".job".
 		/// </summary>
-		public void SetEnumerator(ref ITaskEnumerator ppEnumWorkItems)
+		public void EnumWorkItems(ref ITaskEnumerator ppEnumWorkItems)
 		{
 			lock (store)
 			{
@@ -42,7 +42,7 @@ namespace TaskSchedulerInterop
 		/// <summary>
 		/// Opens a saved task. The caller gets a copy, so its changes count only once it saves.
 		/// </summary>
-		public void AddTask(string pwszName, ref Guid riid, ref object ppUnk)
+		public void Activate(string pwszName, ref Guid riid, ref object ppUnk)
 		{
 			lock (store)
 			{
@@ -72,7 +72,7 @@ namespace TaskSchedulerInterop
 		/// <summary>
 		/// Creates a new task, which is not saved yet. A name in use is refused.
 		/// </summary>
-		public void OpenTaskByName(string pwszTaskName, ref Guid rclsid, ref Guid riid, ref object ppUnk)
+		public void NewWorkItem(string pwszTaskName, ref Guid rclsid, ref Guid riid, ref object ppUnk)
 		{
 			lock (store)
 			{
@@ -84,9 +84,9 @@ namespace TaskSchedulerInterop
 			ppUnk = new StandInTask(pwszTaskName);
 		}
 
-		public void SetTaskDefinition(string pwszTaskName, ITaskTriggerCollectionEx pWorkItem) { throw new NotSupportedException(); }
+		public void AddWorkItem(string pwszTaskName, ITaskTriggerCollectionEx pWorkItem) { throw new NotSupportedException(); }
 
-		public void GetTaskId(string pwszName, ref Guid riid) { throw new NotSupportedException(); }
+		public void IsOfType(string pwszName, ref Guid riid) { throw new NotSupportedException(); }
 
 		/// <summary>
 		/// Writes a copy of the task to the store, replacing any task of that name.

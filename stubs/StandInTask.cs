@@ -13,8 +13,7 @@ using TimeInterop;
 namespace TaskSchedulerInterop
 {
 	/// <summary>
-	/// Stand-in for a task. Each slot does what the service's slot in that position does, whatever
-	/// its name says; the comments name it.
+	/// Stand-in for a task. Each slot does what the service's slot in that position does.
 	/// </summary>
 	internal class StandInTask : ITaskTriggerCollectionEx, IPersistFile
 	{
@@ -72,7 +71,7 @@ namespace TaskSchedulerInterop
 		public void GetRunTimes(ref SystemTime pstBegin, ref SystemTime pstEnd, ref ushort pCount, ref IntPtr rgstTaskTimes) { throw new NotSupportedException(); }
 
 		/// <summary>Get next run time: the earliest of the triggers' next runs, zero when none has one.</summary>
-		public void SetStartBoundary(ref SystemTime pstNextRun)
+		public void GetNextRunTime(ref SystemTime pstNextRun)
 		{
 			DateTime now = DateTime.Now;
 			DateTime[] runs = triggers.Select(trigger => trigger.NextRun(now)).Where(run => run != DateTime.MinValue).ToArray();
@@ -89,15 +88,13 @@ namespace TaskSchedulerInterop
 			}
 		}
 
-		/// <summary>Set idle wait.</summary>
-		public void SetTriggerRange(ushort wIdleMinutes, ushort wDeadlineMinutes)
+		public void SetIdleWait(ushort wIdleMinutes, ushort wDeadlineMinutes)
 		{
 			idleMinutes = wIdleMinutes;
 			deadlineMinutes = wDeadlineMinutes;
 		}
 
-		/// <summary>Get idle wait.</summary>
-		public void GetTriggerRange(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes)
+		public void GetIdleWait(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes)
 		{
 			pwIdleMinutes = idleMinutes;
 			pwDeadlineMinutes = deadlineMinutes;
@@ -107,17 +104,17 @@ namespace TaskSchedulerInterop
 
 		public void StopRun() { throw new NotSupportedException(); }
 
-		public void SetTimeouts(uint hParent, uint dwReserved) { throw new NotSupportedException(); }
+		public void EditWorkItem(uint hParent, uint dwReserved) { throw new NotSupportedException(); }
 
 		/// <summary>Get most recent run time: zero, since the stand-in runs nothing.</summary>
-		public void SetEndBoundary(ref SystemTime Time)
+		public void GetMostRecentRunTime(ref SystemTime pstLastRun)
 		{
-			Time = new SystemTime();
+			pstLastRun = new SystemTime();
 		}
 
-		public void GetExitCode(ref int phrStatus) { throw new NotSupportedException(); }
+		public void GetStatus(ref int phrStatus) { throw new NotSupportedException(); }
 
-		public void GetFlags(ref uint pdwExitCode) { throw new NotSupportedException(); }
+		public void GetExitCode(ref uint pdwExitCode) { throw new NotSupportedException(); }
 
 		public void SetComment(string pwszComment)
 		{
@@ -136,24 +133,24 @@ namespace TaskSchedulerInterop
 
 		public void GetCreator(ref IntPtr ppwszCreator) { throw new NotSupportedException(); }
 
-		public void SetTriggerData(ushort cData, byte[] rgData) { throw new NotSupportedException(); }
+		public void SetWorkItemData(ushort cData, byte[] rgData) { throw new NotSupportedException(); }
 
-		public void GetTriggerData(ref ushort pcData, ref IntPtr prgData) { throw new NotSupportedException(); }
+		public void GetWorkItemData(ref ushort pcData, ref IntPtr prgData) { throw new NotSupportedException(); }
 
-		public void SetMaxRuns(ushort wRetryCount) { throw new NotSupportedException(); }
+		public void SetErrorRetryCount(ushort wRetryCount) { throw new NotSupportedException(); }
 
-		public void GetMaxRuns(ref ushort pwRetryCount) { throw new NotSupportedException(); }
+		public void GetErrorRetryCount(ref ushort pwRetryCount) { throw new NotSupportedException(); }
 
-		public void SetIdleMinutes(ushort wRetryInterval) { throw new NotSupportedException(); }
+		public void SetErrorRetryInterval(ushort wRetryInterval) { throw new NotSupportedException(); }
 
-		public void GetIdleMinutes(ref ushort pwRetryInterval) { throw new NotSupportedException(); }
+		public void GetErrorRetryInterval(ref ushort pwRetryInterval) { throw new NotSupportedException(); }
 
 		public void SetFlags(uint dwFlags)
 		{
 			flags = dwFlags;
 		}
 
-		public void GetPriority(ref uint dwFlags) { throw new NotSupportedException(); }
+		public void GetFlags(ref uint dwFlags) { throw new NotSupportedException(); }
 
 		/// <summary>Set account information: an empty account name is the system account, with no password.</summary>
 		public void SetAccount(string pwszAccountName, IntPtr pwszPassword)
@@ -164,49 +161,44 @@ namespace TaskSchedulerInterop
 
 		public void GetAccount(ref IntPtr ppwszAccountName) { throw new NotSupportedException(); }
 
-		/// <summary>Set application name.</summary>
-		public void SetDescription(string pwszDescription)
+		public void SetApplicationName(string pwszApplicationName)
 		{
-			application = pwszDescription;
+			application = pwszApplicationName;
 		}
 
-		/// <summary>Get application name.</summary>
-		public void GetDescription(ref IntPtr ppwszDescription)
+		public void GetApplicationName(ref IntPtr ppwszApplicationName)
 		{
-			ppwszDescription = Marshal.StringToCoTaskMemUni(application);
+			ppwszApplicationName = Marshal.StringToCoTaskMemUni(application);
 		}
 
-		/// <summary>Set parameters.</summary>
-		public void SetAuthor(string pwszAuthor)
+		public void SetParameters(string pwszParameters)
 		{
-			parameters = pwszAuthor;
+			parameters = pwszParameters;
 		}
 
-		/// <summary>Get parameters.</summary>
-		public void GetAuthor(ref IntPtr ppwszAuthor)
+		public void GetParameters(ref IntPtr ppwszParameters)
 		{
-			ppwszAuthor = Marshal.StringToCoTaskMemUni(parameters);
+			ppwszParameters = Marshal.StringToCoTaskMemUni(parameters);
 		}
 
-		public void SetUri(string pwszUri) { throw new NotSupportedException(); }
+		public void SetWorkingDirectory(string pwszWorkingDirectory) { throw new NotSupportedException(); }
 
-		public void GetUri(ref IntPtr ppwszUri) { throw new NotSupportedException(); }
+		public void GetWorkingDirectory(ref IntPtr ppwszWorkingDirectory) { throw new NotSupportedException(); }
 
-		/// <summary>Set priority.</summary>
-		public void SetEnabledFlags(uint dwFlags)
+		public void SetPriority(uint dwPriority)
 		{
-			priority = dwFlags;
+			priority = dwPriority;
 		}
 
-		public void GetEnabledFlags(ref uint pdwFlags) { throw new NotSupportedException(); }
+		public void GetPriority(ref uint pdwPriority) { throw new NotSupportedException(); }
 
-		public void SetPriorityLevel(uint dwPriority) { throw new NotSupportedException(); }
+		public void SetTaskFlags(uint dwFlags) { throw new NotSupportedException(); }
 
-		public void GetPriorityLevel(ref uint pdwPriority) { throw new NotSupportedException(); }
+		public void GetTaskFlags(ref uint pdwFlags) { throw new NotSupportedException(); }
 
-		public void SetMaxRetries(uint dwRetries) { throw new NotSupportedException(); }
+		public void SetMaxRunTime(uint dwMaxRunTime) { throw new NotSupportedException(); }
 
-		public void GetMaxRetries(ref uint pdwRetries) { throw new NotSupportedException(); }
+		public void GetMaxRunTime(ref uint pdwMaxRunTime) { throw new NotSupportedException(); }
 
 		public void GetClassID(out Guid pClassID) { throw new NotSupportedException(); }
 

@@ -16,24 +16,24 @@ namespace TaskSchedulerInterop
 	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
 	internal interface ITaskScheduler
 	{
-		void SetApplicationName([MarshalAs(UnmanagedType.LPWStr)] string pwszComputer);
+		void SetTargetComputer([MarshalAs(UnmanagedType.LPWStr)] string pwszComputer);
 
-		void GetTaskHandle(ref IntPtr ppwszComputer);
+		void GetTargetComputer(ref IntPtr ppwszComputer);
 
-		void SetEnumerator([MarshalAs(UnmanagedType.Interface)] ref ITaskEnumerator ppEnumWorkItems);
+		void EnumWorkItems([MarshalAs(UnmanagedType.Interface)] ref ITaskEnumerator ppEnumWorkItems);
 
 		/// <summary>
 		/// ppUnk returns an untyped COM object, which must be cast to the interface named by riid
 		/// before use.
 		/// </summary>
-		void AddTask([MarshalAs(UnmanagedType.LPWStr)] string pwszName, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] ref object ppUnk);
+		void Activate([MarshalAs(UnmanagedType.LPWStr)] string pwszName, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] ref object ppUnk);
 
 		void RemoveTask([MarshalAs(UnmanagedType.LPWStr)] string pwszName);
 
-		void OpenTaskByName([MarshalAs(UnmanagedType.LPWStr)] string pwszTaskName, ref Guid rclsid, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] ref object ppUnk);
+		void NewWorkItem([MarshalAs(UnmanagedType.LPWStr)] string pwszTaskName, ref Guid rclsid, ref Guid riid, [MarshalAs(UnmanagedType.IUnknown)] ref object ppUnk);
 
-		void SetTaskDefinition([MarshalAs(UnmanagedType.LPWStr)] string pwszTaskName, [MarshalAs(UnmanagedType.Interface)] ITaskTriggerCollectionEx pWorkItem);
+		void AddWorkItem([MarshalAs(UnmanagedType.LPWStr)] string pwszTaskName, [MarshalAs(UnmanagedType.Interface)] ITaskTriggerCollectionEx pWorkItem);
 
-		void GetTaskId([MarshalAs(UnmanagedType.LPWStr)] string pwszName, ref Guid riid);
+		void IsOfType([MarshalAs(UnmanagedType.LPWStr)] string pwszName, ref Guid riid);
 	}
 }

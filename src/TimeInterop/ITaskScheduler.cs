@@ -58,45 +58,45 @@ namespace TaskTriggerCollectionsExtended
 		void GetTrigger(ushort iTrigger, ref TELLAVEL.EventWatcher.Schedules.ITaskTrigger ppTrigger);
 		void GetTriggerString(ushort iTrigger, ref IntPtr ppwszTrigger);
 		void GetRunTimes(ref SystemTime pstBegin, ref SystemTime pstEnd, ref ushort pCount, ref IntPtr rgstTaskTimes);
-		void SetStartBoundary(ref SystemTime pstNextRun);
-		void SetTriggerRange(ushort wIdleMinutes, ushort wDeadlineMinutes);
-		void GetTriggerRange(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes);
+		void GetNextRunTime(ref SystemTime pstNextRun);
+		void SetIdleWait(ushort wIdleMinutes, ushort wDeadlineMinutes);
+		void GetIdleWait(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes);
 		void RunNow();
 		void StopRun();
-		void SetTimeouts(uint hParent, uint dwReserved);
-		void SetEndBoundary(ref SystemTime Time);
-		void GetExitCode(ref int phrStatus);
-		void GetFlags(ref uint pdwExitCode);
+		void EditWorkItem(uint hParent, uint dwReserved);
+		void GetMostRecentRunTime(ref SystemTime pstLastRun);
+		void GetStatus(ref int phrStatus);
+		void GetExitCode(ref uint pdwExitCode);
 		void SetComment(string pwszComment);
 		void GetComment(ref IntPtr ppwszComment);
 		void SetCreator(string pwszCreator);
 		void GetCreator(ref IntPtr ppwszCreator);
-		void SetTriggerData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
-		void GetTriggerData(ref ushort pcData, ref IntPtr prgData);
-		void SetMaxRuns(ushort wRetryCount);
-		void GetMaxRuns(ref ushort pwRetryCount);
-		void SetIdleMinutes(ushort wRetryInterval);
-		void GetIdleMinutes(ref ushort pwRetryInterval);
+		void SetWorkItemData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
+		void GetWorkItemData(ref ushort pcData, ref IntPtr prgData);
+		void SetErrorRetryCount(ushort wRetryCount);
+		void GetErrorRetryCount(ref ushort pwRetryCount);
+		void SetErrorRetryInterval(ushort wRetryInterval);
+		void GetErrorRetryInterval(ref ushort pwRetryInterval);
 		void SetFlags(uint dwFlags);
-		void GetPriority(ref uint dwFlags);
+		void GetFlags(ref uint dwFlags);
 		/// <summary>
 		/// Unlike the other collection interface, the password goes in as a raw pointer, so the
 		/// caller builds and releases that native memory.
 		/// </summary>
 		void SetAccount(string pwszAccountName, IntPtr pwszPassword);
 		void GetAccount(ref IntPtr ppwszAccountName);
-		void SetDescription(string pwszDescription);
-		void GetDescription(ref IntPtr ppwszDescription);
-		void SetAuthor(string pwszAuthor);
-		void GetAuthor(ref IntPtr ppwszAuthor);
-		void SetUri(string pwszUri);
-		void GetUri(ref IntPtr ppwszUri);
-		void SetEnabledFlags(uint dwFlags);
-		void GetEnabledFlags(ref uint pdwFlags);
-		void SetPriorityLevel(uint dwPriority);
-		void GetPriorityLevel(ref uint pdwPriority);
-		void SetMaxRetries(uint dwRetries);
-		void GetMaxRetries(ref uint pdwRetries);
+		void SetApplicationName(string pwszApplicationName);
+		void GetApplicationName(ref IntPtr ppwszApplicationName);
+		void SetParameters(string pwszParameters);
+		void GetParameters(ref IntPtr ppwszParameters);
+		void SetWorkingDirectory(string pwszWorkingDirectory);
+		void GetWorkingDirectory(ref IntPtr ppwszWorkingDirectory);
+		void SetPriority(uint dwPriority);
+		void GetPriority(ref uint pdwPriority);
+		void SetTaskFlags(uint dwFlags);
+		void GetTaskFlags(ref uint pdwFlags);
+		void SetMaxRunTime(uint dwMaxRunTime);
+		void GetMaxRunTime(ref uint pdwMaxRunTime);
 	}
 }
 

@@ -64,15 +64,15 @@ namespace TaskTriggerCollections
 		/// The run times come back through a native pointer that holds pCount entries.
 		/// </summary>
 		void GetRunTimes(ref SystemTime pstBegin, ref SystemTime pstEnd, ref ushort pCount, ref IntPtr rgstTaskTimes);
-		void SetStartBoundary(ref SystemTime pstNextRun);
-		void SetTriggerRange(ushort wIdleMinutes, ushort wDeadlineMinutes);
-		void GetTriggerRange(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes);
+		void GetNextRunTime(ref SystemTime pstNextRun);
+		void SetIdleWait(ushort wIdleMinutes, ushort wDeadlineMinutes);
+		void GetIdleWait(ref ushort pwIdleMinutes, ref ushort pwDeadlineMinutes);
 		void RunNow();
 		void StopRun();
-		void SetTimeouts(uint hParent, uint dwReserved);
-		void SetEndBoundary(ref SystemTime Time);
-		void GetExitCode(ref int phrStatus);
-		void GetFlags(ref uint pdwExitCode);
+		void EditWorkItem(uint hParent, uint dwReserved);
+		void GetMostRecentRunTime(ref SystemTime pstLastRun);
+		void GetStatus(ref int phrStatus);
+		void GetExitCode(ref uint pdwExitCode);
 		void SetComment(string pwszComment);
 		void GetComment(ref IntPtr ppwszComment);
 		void SetCreator(string pwszCreator);
@@ -80,14 +80,14 @@ namespace TaskTriggerCollections
 		/// <summary>
 		/// cData gives the length of rgData and has to agree with the array actually passed.
 		/// </summary>
-		void SetTriggerData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
-		void GetTriggerData(ref ushort pcData, ref IntPtr prgData);
-		void SetMaxRuns(ushort wRetryCount);
-		void GetMaxRuns(ref ushort pwRetryCount);
-		void SetIdleMinutes(ushort wRetryInterval);
-		void GetIdleMinutes(ref ushort pwRetryInterval);
+		void SetWorkItemData(ushort cData, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 0)] byte[] rgData);
+		void GetWorkItemData(ref ushort pcData, ref IntPtr prgData);
+		void SetErrorRetryCount(ushort wRetryCount);
+		void GetErrorRetryCount(ref ushort pwRetryCount);
+		void SetErrorRetryInterval(ushort wRetryInterval);
+		void GetErrorRetryInterval(ref ushort pwRetryInterval);
 		void SetFlags(uint dwFlags);
-		void GetPriority(ref uint dwFlags);
+		void GetFlags(ref uint dwFlags);
 		void SetAccount(string pwszAccountName, string pwszPassword);
 		void GetAccount(ref IntPtr ppwszAccountName);
 		#endregion

@@ -8,8 +8,7 @@ using TimeInterop;
 namespace TELLAVEL.EventWatcher.Schedules
 {
 	/// <summary>
-	/// A task of the Task Scheduler. Each method calls the native slot that holds its operation,
-	/// which is not always the slot of the same name. Changes reach the schedule only on Save.
+	/// A task of the Task Scheduler. Changes reach the schedule only on Save.
 	/// </summary>
 	internal class ScheduledTask
 	{
@@ -32,25 +31,25 @@ namespace TELLAVEL.EventWatcher.Schedules
 
 		public void SetApplicationName(string applicationName)
 		{
-			iTask.SetDescription(applicationName);
+			iTask.SetApplicationName(applicationName);
 		}
 
 		public string GetApplicationName()
 		{
 			IntPtr text = IntPtr.Zero;
-			iTask.GetDescription(ref text);
+			iTask.GetApplicationName(ref text);
 			return ReadString(text);
 		}
 
 		public void SetParameters(string parameters)
 		{
-			iTask.SetAuthor(parameters);
+			iTask.SetParameters(parameters);
 		}
 
 		public string GetParameters()
 		{
 			IntPtr text = IntPtr.Zero;
-			iTask.GetAuthor(ref text);
+			iTask.GetParameters(ref text);
 			return ReadString(text);
 		}
 
@@ -60,14 +59,14 @@ namespace TELLAVEL.EventWatcher.Schedules
 		public void SetIdleWaitMinutes(short idleMinutes)
 		{
 			ushort idle = 0, deadline = 0;
-			iTask.GetTriggerRange(ref idle, ref deadline);
-			iTask.SetTriggerRange((ushort)idleMinutes, deadline);
+			iTask.GetIdleWait(ref idle, ref deadline);
+			iTask.SetIdleWait((ushort)idleMinutes, deadline);
 		}
 
 		public short GetIdleWaitMinutes()
 		{
 			ushort idle = 0, deadline = 0;
-			iTask.GetTriggerRange(ref idle, ref deadline);
+			iTask.GetIdleWait(ref idle, ref deadline);
 			return (short)idle;
 		}
 
@@ -78,7 +77,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
 		public void SetPriority(ProcessPriorityClass priority)
 		{
-			iTask.SetEnabledFlags((uint)priority);
+			iTask.SetPriority((uint)priority);
 		}
 
 		/// <summary>
@@ -120,7 +119,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 		public DateTime GetMostRecentRunTime()
 		{
 			SystemTime time = new SystemTime();
-			iTask.SetEndBoundary(ref time);
+			iTask.GetMostRecentRunTime(ref time);
 			return ToDateTime(time);
 		}
 
@@ -130,7 +129,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 		public DateTime GetNextRunTime()
 		{
 			SystemTime time = new SystemTime();
-			iTask.SetStartBoundary(ref time);
+			iTask.GetNextRunTime(ref time);
 			return ToDateTime(time);
 		}
 

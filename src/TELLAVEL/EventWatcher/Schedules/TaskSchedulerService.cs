@@ -9,8 +9,7 @@ using TaskTriggerCollectionsExtended;
 namespace TELLAVEL.EventWatcher.Schedules
 {
 	/// <summary>
-	/// Opens, creates, deletes and lists the Task Scheduler's tasks. Each method calls the native
-	/// slot that holds its operation, which is not always the slot of the same name.
+	/// Opens, creates, deletes and lists the Task Scheduler's tasks.
 	/// </summary>
 	internal class TaskSchedulerService
 	{
@@ -32,7 +31,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 			object task = null;
 			try
 			{
-				scheduler.OpenTaskByName(name, ref classId, ref interfaceId, ref task);
+				scheduler.NewWorkItem(name, ref classId, ref interfaceId, ref task);
 			}
 			catch (Exception ex) when (ex.HResult == ErrorFileExists)
 			{
@@ -54,7 +53,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 			object task = null;
 			try
 			{
-				scheduler.AddTask(name, ref interfaceId, ref task);
+				scheduler.Activate(name, ref interfaceId, ref task);
 			}
 			catch (FileNotFoundException)
 			{
@@ -84,7 +83,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 		{
 			List<string> names = new List<string>();
 			ITaskEnumerator enumerator = null;
-			scheduler.SetEnumerator(ref enumerator);
+			scheduler.EnumWorkItems(ref enumerator);
 			int result;
 			do
 			{
