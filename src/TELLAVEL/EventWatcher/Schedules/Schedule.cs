@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using TA.Common;
 using System.Collections.Generic;
-using SwitchOptions = TELLAVEL.EventWatcher.Schedules.Schedule;
 #endregion
 
 namespace TELLAVEL.EventWatcher.Schedules
@@ -59,15 +58,15 @@ namespace TELLAVEL.EventWatcher.Schedules
             {
                 // A new service is created on every pass, so a retry starts from a fresh object
                 // rather than from the one that failed.
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
                     // If CreateTask returns null, nothing is saved. The loop breaks and the method
-                    // returns SwitchOptions.ForceSwitch, not an empty string.
-                    t = taskTask.CreateTask(dailyTaskName);
+                    // returns ForceSwitch, not an empty string.
+                    t = taskScheduler.CreateTask(dailyTaskName);
 
                     if (t != null)
                     {
@@ -123,7 +122,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
                     // Removes a partly created task with this name so the retry can create it
                     // again from the start.
-                    taskTask.DeleteTask(dailyTaskName);
+                    taskScheduler.DeleteTask(dailyTaskName);
 
                     if (!blnRetry)
                     {
@@ -145,7 +144,7 @@ namespace TELLAVEL.EventWatcher.Schedules
             }
             // Reached only after a second ArgumentException or when CreateTask returned null. The
             // caller receives this switch text rather than an empty string or an error message.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -170,13 +169,13 @@ namespace TELLAVEL.EventWatcher.Schedules
             Boolean blnRetry = false;
             while (true)
             {
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
-                    t = taskTask.CreateTask(weeklyTaskName);
+                    t = taskScheduler.CreateTask(weeklyTaskName);
 
                     if (t != null)
                     {
@@ -220,7 +219,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
                     // Deletes the half-made task so the single retry can recreate it under the
                     // same name.
-                    taskTask.DeleteTask(weeklyTaskName);
+                    taskScheduler.DeleteTask(weeklyTaskName);
 
                     if (!blnRetry)
                     {
@@ -240,7 +239,7 @@ namespace TELLAVEL.EventWatcher.Schedules
             }
             // Reached only after a repeated ArgumentException or a null task. The caller gets the
             // switch text, not an empty string.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -265,13 +264,13 @@ namespace TELLAVEL.EventWatcher.Schedules
             Boolean blnRetry = false;
             while (true)
             {
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
-                    t = taskTask.CreateTask(monthlyTaskName);
+                    t = taskScheduler.CreateTask(monthlyTaskName);
 
                     if (t != null)
                     {
@@ -314,7 +313,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
                     // Removes the task left by the failed attempt before retrying.
-                    taskTask.DeleteTask(monthlyTaskName);
+                    taskScheduler.DeleteTask(monthlyTaskName);
 
                     if (!blnRetry)
                     {
@@ -333,7 +332,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
             }
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -359,13 +358,13 @@ namespace TELLAVEL.EventWatcher.Schedules
             Boolean blnRetry = false;
             while (true)
             {
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
-                    t = taskTask.CreateTask(monthlyTaskName);
+                    t = taskScheduler.CreateTask(monthlyTaskName);
 
                     if (t != null)
                     {
@@ -407,7 +406,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 catch (System.ArgumentException aex)
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
-                    taskTask.DeleteTask(monthlyTaskName);
+                    taskScheduler.DeleteTask(monthlyTaskName);
 
                     if (!blnRetry)
                     {
@@ -426,7 +425,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
             }
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -449,13 +448,13 @@ namespace TELLAVEL.EventWatcher.Schedules
             while (true)
             {
 
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
-                    t = taskTask.CreateTask(runonceTaskName);
+                    t = taskScheduler.CreateTask(runonceTaskName);
 
                     if (t != null)
                     {
@@ -500,7 +499,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 catch (System.ArgumentException aex)
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
-                    taskTask.DeleteTask(runonceTaskName);
+                    taskScheduler.DeleteTask(runonceTaskName);
 
                     if (!blnRetry)
                     {
@@ -519,7 +518,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
             }
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -540,13 +539,13 @@ namespace TELLAVEL.EventWatcher.Schedules
             while (true)
             {
 
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
 
                 try
                 {
-                    t = taskTask.CreateTask(idleTaskName);
+                    t = taskScheduler.CreateTask(idleTaskName);
 
                     if (t != null)
                     {
@@ -592,7 +591,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 catch (System.ArgumentException aex)
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
-                    taskTask.DeleteTask(idleTaskName);
+                    taskScheduler.DeleteTask(idleTaskName);
 
                     if (!blnRetry)
                     {
@@ -611,7 +610,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
             }
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -631,12 +630,12 @@ namespace TELLAVEL.EventWatcher.Schedules
             while (true)
             {
 
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
                 try
                 {
-                    t = taskTask.CreateTask(TaskName);
+                    t = taskScheduler.CreateTask(TaskName);
 
                     if (t != null)
                     {
@@ -678,7 +677,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 catch (System.ArgumentException aex)
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
-                    taskTask.DeleteTask(TaskName);
+                    taskScheduler.DeleteTask(TaskName);
 
                     if (!blnRetry)
                     {
@@ -696,7 +695,7 @@ namespace TELLAVEL.EventWatcher.Schedules
             }
 
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -715,12 +714,12 @@ namespace TELLAVEL.EventWatcher.Schedules
             Boolean blnRetry = false;
             while (true)
             {
-                TaskSchedulerService taskTask = new TaskSchedulerService();
+                TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
                 ScheduledTask t = null;
                 try
                 {
-                    t = taskTask.CreateTask(TaskName);
+                    t = taskScheduler.CreateTask(TaskName);
 
                     if (t != null)
                     {
@@ -756,7 +755,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 catch (System.ArgumentException aex)
                 {
                     Log.Write(Log.Modules.Schedule, Log.LogTypes.Error, "", string.Empty, aex);
-                    taskTask.DeleteTask(TaskName);
+                    taskScheduler.DeleteTask(TaskName);
 
                     if (!blnRetry)
                     {
@@ -774,7 +773,7 @@ namespace TELLAVEL.EventWatcher.Schedules
             }
 
             // Reached only after a repeated ArgumentException or a null task.
-            return SwitchOptions.ForceSwitch;
+            return ForceSwitch;
         }
 
         /// <summary>
@@ -799,9 +798,9 @@ namespace TELLAVEL.EventWatcher.Schedules
                 if (!string.IsNullOrEmpty(strScheduleTaskName))
                 {
 
-                    TaskSchedulerService taskTask = new TaskSchedulerService();
+                    TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
-                    taskTask.DeleteTask(strScheduleTaskName);
+                    taskScheduler.DeleteTask(strScheduleTaskName);
 
                     return string.Empty;
                 }
@@ -839,16 +838,16 @@ namespace TELLAVEL.EventWatcher.Schedules
                 strTaskPath = GetTaskPathFromParameter(strTaskPath);
                 if (!string.IsNullOrEmpty(strTaskPath))
                 {
-                    TaskSchedulerService taskTask = new TaskSchedulerService();
+                    TaskSchedulerService taskScheduler = new TaskSchedulerService();
                     // Every schedule whose parameters match the path is deleted. A null list means
                     // nothing matched, and the method still returns an empty string for that case.
-                    string[] strTemp = GetScheduleListByTask(strTaskPath);
+                    string[] scheduleNames = GetScheduleListByTask(strTaskPath);
                     int index = 0;
-                    if (strTemp != null)
+                    if (scheduleNames != null)
                     {
-                        for (index = 0; index < strTemp.Length; index++)
+                        for (index = 0; index < scheduleNames.Length; index++)
                         {
-                            taskTask.DeleteTask(strTemp[index]);
+                            taskScheduler.DeleteTask(scheduleNames[index]);
                         }
                     }
 
@@ -873,9 +872,9 @@ namespace TELLAVEL.EventWatcher.Schedules
         public string[] GetScheduleList()
         {
             // Returns every task name known to the service, not only this product's tasks.
-            TaskSchedulerService taskTask = new TaskSchedulerService();
+            TaskSchedulerService taskScheduler = new TaskSchedulerService();
 
-            return taskTask.GetTaskNames();
+            return taskScheduler.GetTaskNames();
         }
 
         /// <summary>
@@ -889,8 +888,8 @@ namespace TELLAVEL.EventWatcher.Schedules
             {
                 // A null name list gives null. A list with no matches also gives null, because the
                 // result array is only created when the first match is found.
-                string[] strTemp = GetScheduleList();
-                if (strTemp == null)
+                string[] scheduleNames = GetScheduleList();
+                if (scheduleNames == null)
                     return null;
 
                 ScheduleCatalog taskScheduler = new ScheduleCatalog();
@@ -900,39 +899,39 @@ namespace TELLAVEL.EventWatcher.Schedules
                 // Matching uses the parameter form of the path, which is quoted and
                 // switch-prefixed exactly as the Add methods store it. A path with an unlisted
                 // extension still comes back quoted and is compared as parameters.
-                string tasksName = GetParameterFromTaskPath(lTaskFilePath);
-                Boolean strChk = false;
+                string taskParameters = GetParameterFromTaskPath(lTaskFilePath);
+                Boolean isMatch = false;
 
-                for (i = 0; i <= strTemp.Length - 1; i++)
+                for (i = 0; i <= scheduleNames.Length - 1; i++)
                 {
-                    strChk = false;
+                    isMatch = false;
                     // Tasks that cannot be opened or that have no parameters are skipped.
-                    if (taskScheduler.GetTasks().GetTask(strTemp[i]) != null)
+                    if (taskScheduler.GetTasks().GetTask(scheduleNames[i]) != null)
                     {
-                        if (taskScheduler.GetTasks().GetTask(strTemp[i]).GetParameters() != null)
+                        if (taskScheduler.GetTasks().GetTask(scheduleNames[i]).GetParameters() != null)
                         {
-                            strChk = true;
+                            isMatch = true;
                         }
                     }
 
-                    if (strChk)
+                    if (isMatch)
                     {
-                        strChk = false;
+                        isMatch = false;
 
                         // When the path yields no parameter form, the task's program name is
                         // compared instead. Both comparisons ignore case by upper-casing both
                         // sides.
-                        if (string.IsNullOrEmpty(tasksName))
-                            strChk = taskScheduler.GetTasks().GetTask(strTemp[i]).GetApplicationName().ToUpper() == lTaskFilePath.ToUpper();
+                        if (string.IsNullOrEmpty(taskParameters))
+                            isMatch = taskScheduler.GetTasks().GetTask(scheduleNames[i]).GetApplicationName().ToUpper() == lTaskFilePath.ToUpper();
                         else
-                            strChk = taskScheduler.GetTasks().GetTask(strTemp[i]).GetParameters().ToUpper() == tasksName.ToUpper();
+                            isMatch = taskScheduler.GetTasks().GetTask(scheduleNames[i]).GetParameters().ToUpper() == taskParameters.ToUpper();
 
-                        if (strChk)
+                        if (isMatch)
                         {
                             // The result grows by one element per match. Array.Resize creates the
                             // array when it is still null.
                             Array.Resize<string>(ref strRetArr, indexRet + 1);
-                            strRetArr[indexRet] = taskScheduler.GetTasks().GetTask(strTemp[i]).GetName();
+                            strRetArr[indexRet] = taskScheduler.GetTasks().GetTask(scheduleNames[i]).GetName();
                             indexRet++;
                         }
                     }
@@ -983,7 +982,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 // the positions of the program and parameters sections.
                 if (taskScheduler.GetTasks().GetTask(lTaskName).Triggers != null && taskScheduler.GetTasks().GetTask(lTaskName).Triggers.Count > 0)
                 {
-                    Trigger trigger = (Trigger)taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
+                    Trigger trigger = taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
 
                     // The hour and minute are not zero-padded. For example, 9 and 5 give "9:5".
                     lTaskData = lTaskData + "\n\n" + trigger.BeginDate + " at: " + trigger.taskTrigger.StartHour + ":" + trigger.taskTrigger.StartMinute + trigger.ToString();
@@ -999,7 +998,7 @@ namespace TELLAVEL.EventWatcher.Schedules
 
                 if (taskScheduler.GetTasks().GetTask(lTaskName).Triggers != null && taskScheduler.GetTasks().GetTask(lTaskName).Triggers.Count > 0)
                 {
-                    Trigger trigger = (Trigger)taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
+                    Trigger trigger = taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
                     // HasEndDate prints as True or False. The end date is printed in short form
                     // even when HasEndDate is false.
                     lTaskData = lTaskData + "\n\n" + trigger.HasEndDate + " on: " + trigger.EndDate.ToShortDateString() + "\n\nDuration: " + trigger.DurationMinutes + " MIN\n\nInterval: " + trigger.IntervalMinutes;
@@ -1032,11 +1031,11 @@ namespace TELLAVEL.EventWatcher.Schedules
             Trigger[] triggers;
             try
             {
-                List<Trigger> triggerss = new List<Trigger>();
+                List<Trigger> triggerList = new List<Trigger>();
 
-                ScheduleCatalog taskscheduler = new ScheduleCatalog();
+                ScheduleCatalog taskScheduler = new ScheduleCatalog();
 
-                foreach (ScheduledTask task in taskscheduler.GetTasks())
+                foreach (ScheduledTask task in taskScheduler.GetTasks())
                 {
                     // Descriptions match without regard to case. A task with no comment, or a null
                     // description, throws, and the whole call then returns null.
@@ -1046,15 +1045,13 @@ namespace TELLAVEL.EventWatcher.Schedules
                         // trigger. Index i in the array matches index i in both lists.
                         if (task.Triggers.Count > 0)
                         {
-                            Trigger trigger = (Trigger)task.Triggers[0];
-
-                            triggerss.Add((Trigger)task.Triggers[0]);
+                            triggerList.Add(task.Triggers[0]);
                             taskPaths.Add(task.GetParameters());
                             taskNames.Add(task.GetName());
                         }
                     }
                 }
-                triggers = triggerss.ToArray();
+                triggers = triggerList.ToArray();
             }
             catch (Exception ex)
             {
@@ -1323,13 +1320,13 @@ namespace TELLAVEL.EventWatcher.Schedules
 
                 ScheduleCatalog taskScheduler = new ScheduleCatalog();
 
-                ScheduledTask taskTask = taskScheduler.GetTasks().GetTask(lScheduleName);
+                ScheduledTask task = taskScheduler.GetTasks().GetTask(lScheduleName);
 
-                if (taskTask != null)
+                if (task != null)
                 {
-                    taskTask.GetName();
-                    taskTask.GetParameters();
-                    return (Trigger)taskTask.Triggers[0];
+                    task.GetName();
+                    task.GetParameters();
+                    return task.Triggers[0];
                 }
             }
             catch (System.Exception ex)
@@ -1367,7 +1364,7 @@ namespace TELLAVEL.EventWatcher.Schedules
                 ScheduleCatalog taskScheduler = new ScheduleCatalog();
                 if (taskScheduler.GetTasks().GetTask(lTaskName).Triggers.Count > 0)
                 {
-                    Trigger trigger = (Trigger)taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
+                    Trigger trigger = taskScheduler.GetTasks().GetTask(lTaskName).Triggers[0];
                     return trigger.ToString();
                 }
             }
@@ -1698,8 +1695,8 @@ namespace TELLAVEL.EventWatcher.Schedules
         {
             try
             {
-                ScheduleCatalog taskscheduler = new ScheduleCatalog();
-                return taskscheduler.GetTasks().GetTask(scheduleName).GetComment();
+                ScheduleCatalog taskScheduler = new ScheduleCatalog();
+                return taskScheduler.GetTasks().GetTask(scheduleName).GetComment();
             }
             catch
             {
