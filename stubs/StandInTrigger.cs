@@ -69,7 +69,7 @@ namespace TaskSchedulerInterop
 					text = at + " every " + Data.Data.weekly.WeeksInterval + " week(s) on " + (DaysOfTheWeek)Data.Data.weekly.DaysOfTheWeek;
 					break;
 				case TaskTriggerType.MonthlyDate:
-					text = at + " on day(s) " + string.Join(", ", Enumerable.Range(1, 31).Where(day => (Data.Data.monthlyDate.Days & (1u << (day - 1))) != 0)) + " of " + (MonthsOfTheYear)Data.Data.monthlyDate.Months;
+					text = at + " on day(s) " + string.Join(", ", Enumerable.Range(1, 31).Where(day => HasBit(Data.Data.monthlyDate.Days, day - 1))) + " of " + (MonthsOfTheYear)Data.Data.monthlyDate.Months;
 					break;
 				case TaskTriggerType.MonthlyDOW:
 					text = at + " on the " + weekNames[Data.Data.monthlyDOW.WhichWeek - 1] + " " + (DaysOfTheWeek)Data.Data.monthlyDOW.DaysOfTheWeek + " of " + (MonthsOfTheYear)Data.Data.monthlyDOW.Months;
@@ -130,16 +130,16 @@ namespace TaskSchedulerInterop
 				case TaskTriggerType.Weekly:
 					return daysFromBegin / 7 % Data.Data.weekly.WeeksInterval == 0 && HasBit(Data.Data.weekly.DaysOfTheWeek, (int)day.DayOfWeek);
 				case TaskTriggerType.MonthlyDate:
-					return HasBit(Data.Data.monthlyDate.Months, day.Month - 1) && (Data.Data.monthlyDate.Days & (1u << (day.Day - 1))) != 0;
+					return HasBit(Data.Data.monthlyDate.Months, day.Month - 1) && HasBit(Data.Data.monthlyDate.Days, day.Day - 1);
 				default:
 					bool inWeek = Data.Data.monthlyDOW.WhichWeek == (ushort)WhichWeek.LastWeek ? day.AddDays(7).Month != day.Month : (day.Day - 1) / 7 + 1 == Data.Data.monthlyDOW.WhichWeek;
 					return inWeek && HasBit(Data.Data.monthlyDOW.Months, day.Month - 1) && HasBit(Data.Data.monthlyDOW.DaysOfTheWeek, (int)day.DayOfWeek);
 			}
 		}
 
-		private static bool HasBit(ushort bits, int bit)
+		private static bool HasBit(uint bits, int bit)
 		{
-			return (bits & (1 << bit)) != 0;
+			return (bits & (1u << bit)) != 0;
 		}
 	}
 }
